@@ -1,0 +1,26 @@
+using UnityEngine;
+using Xunit;
+
+public class SoundTests : SceneTest
+{
+    [Fact]
+    public void AudioManager_plays_and_stops_a_sound_by_name_with_variance_and_only_warns_on_an_unknown_name()
+    {
+        var manager = Off("AudioManager").AddComponent<AudioManager>();
+        manager.sounds = new[] { new Sound { name = "CountDown", volume = 0.5f, volumeVariance = 0.2f, pitch = 2f, pitchVariance = 0.1f } };
+        manager.gameObject.SetActive(true);
+        Host.Frame(0.02f);
+        AudioSource source = manager.sounds[0].source;
+
+        manager.Play("CountDown");
+        Assert.True(source.isPlaying);
+        Assert.InRange(source.volume, 0.45f, 0.55f);
+        Assert.InRange(source.pitch, 1.9f, 2.1f);
+        manager.StopPlaying("CountDown");
+        Assert.False(source.isPlaying);
+
+        Assert.Contains("not found", Printed(() => manager.Play("Fanfare")));
+        Assert.Contains("not found", Printed(() => manager.StopPlaying("Fanfare")));
+        Assert.False(source.isPlaying);
+    }
+}
