@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Falling apple. A Weapon-tagged trigger removes it at once. Reaching Ground freezes it, plays the
-/// smash animation and destroys it after disvanishTimeAnim.
+/// Falling apple. A Weapon-tagged trigger scores a point and removes it at once. Reaching Ground
+/// freezes it, plays the smash animation and destroys it after disvanishTimeAnim.
 /// </summary>
 public class DestroyApple : MonoBehaviour
 {
@@ -12,6 +12,9 @@ public class DestroyApple : MonoBehaviour
     private AudioManager audios2D;
 
     public float disvanishTimeAnim = 0.5f;
+
+    // The shared points asset that a catch adds to.
+    public GamePointsStorage points;
 
     private Animator animator;
 
@@ -32,6 +35,7 @@ public class DestroyApple : MonoBehaviour
         if(collision.gameObject.tag == "Weapon")
         {
             audios2D.Play("Catching_Apple");
+            points.ApplePoints++;
             destroyingObject(this.gameObject);
         }
         else if (collision.gameObject.tag == "Ground")

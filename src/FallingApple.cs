@@ -181,6 +181,9 @@ public class FallingApple : MonoBehaviour
                             break;
                     }
                 }
+
+                // The result sound plays once.
+                winLoseSoundEnable = !(gameOn.hasLostGame || gameOn.hasWonGame);
             }
             
         }
