@@ -177,5 +177,7 @@ public class Move : MonoBehaviour
 
         char_anim.facingRight = true;
         char_anim.theScale = new Vector3(1, 1);
+        // flip() reads the transform, so it faces right again too.
+        transform.localScale = new Vector3(Mathf.Abs(transform.localScale.x), transform.localScale.y, transform.localScale.z);
     }
 }

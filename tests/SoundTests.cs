@@ -23,4 +23,26 @@ public class SoundTests : SceneTest
         Assert.Contains("not found", Printed(() => manager.StopPlaying("Fanfare")));
         Assert.False(source.isPlaying);
     }
+
+    [Fact]
+    public void audio_play_and_an_inventory_item_play_their_own_source()
+    {
+        global_events_script.static_events = Asset<global_events>();
+        var speaker = Off("Speaker");
+        var speakerSource = speaker.AddComponent<AudioSource>();
+        speaker.AddComponent<audio_play>();
+        var item = Off("Item");
+        item.AddComponent<Animator>();
+        var itemSource = item.AddComponent<AudioSource>();
+        item.AddComponent<item_inventory_detect>();
+        speaker.SetActive(true);
+        item.SetActive(true);
+        Host.Frame(0.02f);
+
+        speaker.GetComponent<audio_play>().play_audio();
+        Assert.True(speakerSource.isPlaying);
+        Assert.False(itemSource.isPlaying);
+        item.GetComponent<item_inventory_detect>().play_audio();
+        Assert.True(itemSource.isPlaying);
+    }
 }
