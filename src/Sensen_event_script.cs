@@ -13,7 +13,7 @@ public class Sensen_event_script : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        
+        StartCoroutine(start_function());
     }
 
     // Update is called once per frame

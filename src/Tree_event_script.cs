@@ -12,7 +12,7 @@ public class Tree_event_script : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        
+        StartCoroutine(start_function());
     }
 
     // Update is called once per frame

@@ -1,25 +1,11 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.InputSystem;
 using Xunit;
 
 public class CharacterTests : SceneTest
 {
     readonly CharacterStatus status = Asset<CharacterStatus>();
     readonly GameIsOn gameOn = Asset<GameIsOn>();
-    InputActionAsset actions;
-
-    InputAction Action(string name) => actions.FindActionMap("player").FindAction(name);
-
-    controller_manager_script Controller(string name = "ControllerManager")
-    {
-        var o = Off(name);
-        var controller = o.AddComponent<controller_manager_script>();
-        controller.my_input = actions = AppleRound.LoadActions();
-        o.SetActive(true);
-        return controller;
-    }
-
     /// <summary>The side-view character of the apple game, as the minigame scene joins it.</summary>
     GameObject SideCharacter()
     {

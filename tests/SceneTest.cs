@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.InputSystem;
 
 /// <summary>
 /// Each test starts from an empty scene. Objects are made inactive, filled in, then activated, as a
@@ -9,6 +10,19 @@ using UnityEngine;
 public abstract class SceneTest
 {
     protected SceneTest() => Host.Reset();
+
+    protected InputActionAsset actions;
+
+    protected InputAction Action(string name) => actions.FindActionMap("player").FindAction(name);
+
+    protected controller_manager_script Controller(string name = "ControllerManager")
+    {
+        var o = Off(name);
+        var controller = o.AddComponent<controller_manager_script>();
+        controller.my_input = actions = AppleRound.LoadActions();
+        o.SetActive(true);
+        return controller;
+    }
 
     protected static GameObject Off(string name, string tag = "Untagged")
     {
