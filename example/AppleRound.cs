@@ -45,18 +45,7 @@ public class AppleRound
             .Select(n => new Sound { name = n, clip = new AudioClip { name = n } }).ToArray();
         Off("ControllerManager").AddComponent<controller_manager_script>().my_input = LoadActions();
 
-        player = Off("Player", "Player");
-        player.AddComponent<Rigidbody2D>();
-        player.AddComponent<Animator>();
-        player.AddComponent<SpriteRenderer>();
-        player.AddComponent<Ground>();
-        var move = player.AddComponent<Move>();
-        move.charBasics = status;
-        move.gameOn = gameOn;
-        move.dashShadow = player.AddComponent<DashShadow>();
-        var animation = player.AddComponent<CharAnimation>();
-        animation.charBasics = status;
-        animation.gameOn = gameOn;
+        scene.Add(player = Character(status, gameOn));
         weapon = Off("Weapon", "Weapon").AddComponent<BoxCollider2D>();
         weapon.transform.parent = player.transform;
         ground = Off("Ground", "Ground").AddComponent<BoxCollider2D>();
@@ -111,6 +100,25 @@ public class AppleRound
 
         scene.ForEach(o => o.SetActive(true));
         retry.gameObject.SetActive(false);
+    }
+
+    /// <summary>The side-view character, inactive: Move, Ground, DashShadow and CharAnimation on one body.</summary>
+    public static GameObject Character(CharacterStatus status, GameIsOn gameOn)
+    {
+        var player = new GameObject("Player") { tag = "Player" };
+        player.SetActive(false);
+        player.AddComponent<Rigidbody2D>();
+        player.AddComponent<Animator>();
+        player.AddComponent<SpriteRenderer>();
+        player.AddComponent<Ground>();
+        var move = player.AddComponent<Move>();
+        move.charBasics = status;
+        move.gameOn = gameOn;
+        move.dashShadow = player.AddComponent<DashShadow>();
+        var animation = player.AddComponent<CharAnimation>();
+        animation.charBasics = status;
+        animation.gameOn = gameOn;
+        return player;
     }
 
     public static InputActionAsset LoadActions() =>

@@ -15,7 +15,6 @@ namespace UnityEngine
         public void SetInteger(string name, int value) => parameters[name] = value;
         public bool GetBool(string name) => Get<bool>(name);
         public float GetFloat(string name) => Get<float>(name);
-        public int GetInteger(string name) => Get<int>(name);
         private T Get<T>(string name) => parameters.TryGetValue(name, out var value) ? (T)value : default;
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => state;

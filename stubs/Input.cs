@@ -6,9 +6,9 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Escape, Mouse0 }
+    public enum KeyCode { Escape, Mouse0 }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
 
     public static class Cursor
     {

@@ -5,7 +5,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+    public enum RigidbodyType2D { Dynamic, Kinematic }
 
     public enum RigidbodyConstraints2D { None = 0, FreezeAll = 7 }
 

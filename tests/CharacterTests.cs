@@ -10,18 +10,8 @@ public class CharacterTests : SceneTest
     GameObject SideCharacter()
     {
         Controller();
-        var o = Off("Player", "Player");
-        o.AddComponent<Rigidbody2D>();
-        o.AddComponent<Animator>();
-        o.AddComponent<SpriteRenderer>().sprite = new Sprite { name = "run" };
-        o.AddComponent<Ground>();
-        var move = o.AddComponent<Move>();
-        move.charBasics = status;
-        move.gameOn = gameOn;
-        move.dashShadow = o.AddComponent<DashShadow>();
-        var animation = o.AddComponent<CharAnimation>();
-        animation.charBasics = status;
-        animation.gameOn = gameOn;
+        var o = AppleRound.Character(status, gameOn);
+        o.GetComponent<SpriteRenderer>().sprite = new Sprite { name = "run" };
         o.SetActive(true);
         status.isCharacterMovable = gameOn.hasGameStarted = gameOn.isAppleGameRunning = true;
         return o;
