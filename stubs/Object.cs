@@ -66,7 +66,6 @@ namespace UnityEngine
                                 o.components.ForEach(k => k.destroyed = true);
                             }
                 }
-                else obj.destroyed = true;
             });
         }
 
