@@ -37,7 +37,7 @@ public class AudioManager : MonoBehaviour{
        Sound s = System.Array.Find(sounds, item => item.name == sound);
 
         if (s == null) {
-                Debug.LogWarning("Sound: " + name + " not found!");
+                Debug.LogWarning("Sound: " + sound + " not found!");
                 return;
         } 
             
@@ -64,7 +64,7 @@ public class AudioManager : MonoBehaviour{
         Sound s = System.Array.Find(sounds, item => item.name == sound);
 
         if (s == null) {
-                Debug.LogWarning("Sound: " + name + " not found!");
+                Debug.LogWarning("Sound: " + sound + " not found!");
                 return;
         } 
             

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// While makeDashShadowEffect is on, leaves a copy of the character's current sprite at its
-/// position and scale every shadowDelay seconds. Each copy is destroyed after shadowLifeTime.
+/// position and scale from the frame it turns on, then every shadowDelay seconds. Each copy is
+/// destroyed after shadowLifeTime.
 /// </summary>
 public class DashShadow : MonoBehaviour
 {
@@ -22,12 +23,13 @@ public class DashShadow : MonoBehaviour
     {
         if (!makeDashShadowEffect)
         {
+            shadowDelaySeconds = 0;
             return;
         }
 
+        shadowDelaySeconds -= Time.deltaTime;
         if (shadowDelaySeconds > 0)
         {
-            shadowDelaySeconds -= Time.deltaTime;
             return;
         }
 

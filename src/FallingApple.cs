@@ -192,7 +192,6 @@ public class FallingApple : MonoBehaviour
 
     void updateTimer()
     {
-        var imageDigit = currentTime.remainingTime % 10;
         int firstDigitChart;
         int secondDigitChart;
         if (currentTime.remainingTime > 0)
@@ -207,6 +206,7 @@ public class FallingApple : MonoBehaviour
             StartCoroutine(DelayedActivity());
         }
 
+        var imageDigit = currentTime.remainingTime % 10;
         // The display rounds up: with 37.4 s left the ones index is 8 and the tens index 3,
         // showing 38. The start value of 60.1 shows 61. Numbers_Big needs ten sprites.
         firstDigitChart = (imageDigit <= 0) ? 0 : Mathf.RoundToInt((int)imageDigit + 0.9f) % 10;

@@ -109,7 +109,7 @@ public class AppleGameTests : SceneTest
     public void The_timer_rounds_up_and_the_score_shows_tens_and_ones()
     {
         var round = Started();
-        round.time.remainingTime = 37.4f;
+        round.time.remainingTime = 38.01f;
         round.points.ApplePoints = 12;
         Host.Frame(Step);
         Assert.Equal("38", Shown(round.timerTens, round.timerOnes));

@@ -63,11 +63,11 @@ public class CharacterTests : SceneTest
         Assert.True(status.isDashing);
         Assert.Equal(0, body.gravityScale);
         Assert.Equal(310f, body.velocity.x, 3);
-        Run(0.1f);
+        Run(0.12f);
         var shadows = Object.FindObjectsOfType<SpriteRenderer>().Where(s => s.name == "DashShadow").ToArray();
-        Assert.InRange(shadows.Length, 2, 3);
+        Assert.Equal(3, shadows.Length);
         Assert.All(shadows, s => Assert.Equal("run", s.sprite.name));
-        Run(0.1f);
+        Run(0.08f);
         Assert.False(status.isDashing);
         Assert.Equal(1, body.gravityScale);
         Action("gamefire1").Press();

@@ -19,8 +19,8 @@ public class SoundTests : SceneTest
         manager.StopPlaying("CountDown");
         Assert.False(source.isPlaying);
 
-        Assert.Contains("not found", Printed(() => manager.Play("Fanfare")));
-        Assert.Contains("not found", Printed(() => manager.StopPlaying("Fanfare")));
+        Assert.Contains("Fanfare not found", Printed(() => manager.Play("Fanfare")));
+        Assert.Contains("Fanfare not found", Printed(() => manager.StopPlaying("Fanfare")));
         Assert.False(source.isPlaying);
     }
 
