@@ -10,7 +10,9 @@ public class AudioManager : MonoBehaviour{
     private void Start() {
         if (instance != null){
             Destroy(gameObject);
+            return;
         }
+        instance = this;
 
         foreach (Sound s in sounds){
             // Each Sound gets its own AudioSource, so Play and StopPlaying only work after this

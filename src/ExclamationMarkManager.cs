@@ -63,12 +63,12 @@ public class ExclamationMarkManager : MonoBehaviour
         {
             SpriteRend_Exclamation.enabled = true;
 
-            // If the position of the Object is to the right of the camera
-            scaleFactor = Camera.main.transform.position.x < this.transform.position.x ? 1 : -1;
+            // If the position of the target is to the right of the camera
+            scaleFactor = Camera.main.transform.position.x < isTargetVisible.transform.position.x ? 1 : -1;
 
-            // The side is chosen from this object's own x relative to the camera. An equal x
-            // counts as left.
-            ExclamationXPos = Camera.main.transform.position.x + (Camera.main.transform.position.x < this.transform.position.x ? XexclamationTol: -XexclamationTol);
+            // The side is chosen from the target's x relative to the camera, not this object's,
+            // which sits at the edge. An equal x counts as left.
+            ExclamationXPos = Camera.main.transform.position.x + (Camera.main.transform.position.x < isTargetVisible.transform.position.x ? XexclamationTol: -XexclamationTol);
 
             // Y is an absolute world height, not relative to the camera.
             ExclamationObject.transform.position = new Vector3(ExclamationXPos,

@@ -110,7 +110,7 @@ public class FallingApple : MonoBehaviour
 
             // Enter, or right on the first screen, moves forward; left moves back while past the
             // first screen. Once validator reaches numberScreenTutorial this guard fails, so the
-            // countdown coroutine starts only once.
+            // countdown coroutine and its sound start only once.
             if (gameOn.hasGameStarted == false && currentTime.remainingTime>0 && validator < numberScreenTutorial)
             {
                 validator += ((input.retrieveButtomENTER() || (validator == 0 && input.retrieveMoveInputX() > 0)) ? 1 : 0);
@@ -123,6 +123,7 @@ public class FallingApple : MonoBehaviour
                     threeTwoOneGoObject.SetActive(true);
                     screenTutorialEnded = true;
                     StartCoroutine(OneTwoThreeGo()); 
+                    audios2D.Play("CountDown");
                 }
             }
 
@@ -139,7 +140,6 @@ public class FallingApple : MonoBehaviour
 
             if (screenTutorialEnded && threeTwoOneGoTimer > 0)
             {
-                audios2D.Play("CountDown");
                 threeTwoOneGoTimer -= Time.deltaTime;
                 // The index is the time left rounded up: 2.5 gives 3 and 0.005 gives 0, so
                 // oneTwoThreeGo needs at least four sprites, indices 0 to 3.

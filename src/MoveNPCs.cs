@@ -42,7 +42,8 @@ public class MoveNPCs : MonoBehaviour
     {
         myRigidBody = GetComponent<Rigidbody2D>();
         npcAnim = GetComponent<Animator>();
-        npcRayCastposition = GetComponent<Transform>();
+        if (npcRayCastposition == null)
+            npcRayCastposition = GetComponent<Transform>();
 
         waitCounter = waitTime;
         walkCounter = walkTime;
@@ -92,11 +93,13 @@ public class MoveNPCs : MonoBehaviour
             if(waitCounter < 0)
             {
                 // Re-rolls until the chosen direction has no hit or a hit at least 0.05 units
-                // away.
+                // away, at most four times, so a boxed-in NPC takes the short walk it rolled last
+                // instead of hanging.
+                int rolls = 0;
                 do
                 {
                     ChooseDirection();
-                } while (hit.distance < 0.05f && hit.collider != null) ;
+                } while (hit.distance < 0.05f && hit.collider != null && ++rolls < 4) ;
                 
             }
         }

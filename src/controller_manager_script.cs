@@ -44,7 +44,8 @@ public class controller_manager_script : MonoBehaviour
 
     private void OnDisable()
     {
-        if(my_input != null)
+        // A destroyed duplicate shares the asset, so only the kept instance disables it.
+        if(my_input != null && instance == this)
         {
             my_input.Disable();
         }

@@ -43,7 +43,8 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t = 0)
         {
-            if (t > 0)
+            // As in Unity, what a script destroys goes at the end of the frame.
+            if (t > 0 || Host.running)
             {
                 Host.delayed.Add((obj, Host.time + t));
                 return;

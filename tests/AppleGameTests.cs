@@ -55,8 +55,12 @@ public class AppleGameTests : SceneTest
         Host.Frame(Step);
         Assert.True(round.player.activeSelf);
         Assert.Equal("3", game.threeTwoOneGoObject.GetComponent<Image>().sprite.name);
+        Assert.True(Playing(round, "CountDown"));
+        // A clip shorter than the countdown is not started again.
+        round.audio.StopPlaying("CountDown");
         Run(1.1f, Step);
         Assert.Equal("2", game.threeTwoOneGoObject.GetComponent<Image>().sprite.name);
+        Assert.False(Playing(round, "CountDown"));
 
         Run(2.94f, Step);
         Assert.True(round.gameOn.isAppleGameRunning);

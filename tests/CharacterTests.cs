@@ -231,7 +231,10 @@ public class CharacterTests : SceneTest
         Assert.False(npc.isWalking);
         Host.Frame(0.02f);
         Assert.Equal(Vector2.zero, body.velocity);
-        // It walked up to a wall, which holds it off as a collision would.
+        // At the wall's edge every way is blocked, so after its wait it walks no way and waits again.
+        Run(0.6f);
+        Assert.False(npc.isWalking);
+        // A collision would have held it off the wall.
         o.transform.position = Vector3.zero;
         Run(0.6f);
         Assert.True(npc.isWalking);
@@ -244,13 +247,13 @@ public class CharacterTests : SceneTest
     public void One_controller_manager_reads_the_actions_file_for_one_frame_presses_and_reads_zero_when_disabled()
     {
         var first = Controller();
-        var firstActions = actions;
+        var shared = actions;
         var second = Controller("Second");
+        second.my_input = actions = shared;
         Host.Frame(0.02f);
         Assert.Same(first, controller_manager_script.instance);
         Assert.True(second == null);
 
-        actions = firstActions;
         Action("move").Feed(new Vector2(0.5f, -1));
         Action("start").Press();
         Action("gamefire1").Press();

@@ -309,12 +309,12 @@ public class TownTests : SceneTest
         Assert.False(mark.enabled);
 
         seen.isVisible = false;
-        marker.transform.position = new Vector3(3, 5);
+        apple.transform.position = new Vector3(3, 5);
         Host.Frame(0.02f);
         Assert.True(mark.enabled);
         Assert.Equal(new Vector3(4.5f, 0.83f), marker.transform.position);
         Assert.Equal(Vector3.one, marker.transform.localScale);
-        marker.transform.position = new Vector3(-3, 5);
+        apple.transform.position = new Vector3(-1, 5);
         Host.Frame(0.02f);
         Assert.Equal(new Vector3(-4.5f, 0.83f), marker.transform.position);
         Assert.Equal(new Vector3(-1, 1, 1), marker.transform.localScale);
