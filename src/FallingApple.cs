@@ -192,8 +192,8 @@ public class FallingApple : MonoBehaviour
 
     void updateTimer()
     {
-        int firstDigitChart;
-        int secondDigitChart;
+        int onesDigit;
+        int tensDigit;
         if (currentTime.remainingTime > 0)
         {
             currentTime.remainingTime -= Time.deltaTime;
@@ -209,11 +209,11 @@ public class FallingApple : MonoBehaviour
         var imageDigit = currentTime.remainingTime % 10;
         // The display rounds up: with 37.4 s left the ones index is 8 and the tens index 3,
         // showing 38. The start value of 60.1 shows 61. Numbers_Big needs ten sprites.
-        firstDigitChart = (imageDigit <= 0) ? 0 : Mathf.RoundToInt((int)imageDigit + 0.9f) % 10;
-        secondDigitChart = (Mathf.RoundToInt((float)(((int)(currentTime.remainingTime * 10 + 9.9f) / 10) / 10)));
+        onesDigit = (imageDigit <= 0) ? 0 : Mathf.RoundToInt((int)imageDigit + 0.9f) % 10;
+        tensDigit = (Mathf.RoundToInt((float)(((int)(currentTime.remainingTime * 10 + 9.9f) / 10) / 10)));
         // The first image shows tens and the second shows ones.
-        timerFirstDigitImage.sprite = sceneNumbers.Numbers_Big[secondDigitChart];
-        timerSecondDigitImage.sprite = sceneNumbers.Numbers_Big[firstDigitChart];
+        timerFirstDigitImage.sprite = sceneNumbers.Numbers_Big[tensDigit];
+        timerSecondDigitImage.sprite = sceneNumbers.Numbers_Big[onesDigit];
     }
 
     public void EnableNotebookNavigation()
@@ -226,10 +226,10 @@ public class FallingApple : MonoBehaviour
     {
         // Two-digit counter: scores 0 to 99 map to Numbers_Small indices 0 to 9. A score of 100 or
         // more gives a tens index of 10 or more.
-        int firstDigitChart = points.ApplePoints%10;
-        int secondDigitChart = points.ApplePoints/10;
-        counterFirstDigitImage.sprite = sceneNumbers.Numbers_Small[secondDigitChart];
-        counterSecondDigitImage.sprite = sceneNumbers.Numbers_Small[firstDigitChart];
+        int onesDigit = points.ApplePoints%10;
+        int tensDigit = points.ApplePoints/10;
+        counterFirstDigitImage.sprite = sceneNumbers.Numbers_Small[tensDigit];
+        counterSecondDigitImage.sprite = sceneNumbers.Numbers_Small[onesDigit];
     }
 
     /// <summary>
@@ -246,7 +246,7 @@ public class FallingApple : MonoBehaviour
         charinfo.isCharacterMovable = true;
     }
 
-    void SpawnEnemy()
+    void SpawnApple()
     {
         // Each apple spawns at a random point inside the x and y ranges, using this object's
         // rotation.
@@ -286,7 +286,7 @@ public class FallingApple : MonoBehaviour
         while (currentTime.remainingTime > 0)
         {
             yield return new WaitForSeconds(respawnTime);
-            SpawnEnemy();
+            SpawnApple();
         }
     }
 }

@@ -23,8 +23,8 @@ public class Parallax : MonoBehaviour
     {
         // ParallaxEffect 0 pins the layer to startpos and 1 moves it with the camera. With the
         // camera at x 10 and an effect of 0.5, the layer shifts by 5.
-        float temp = cam.transform.position.x * ParallaxEffect;
+        float offset = cam.transform.position.x * ParallaxEffect;
 
-        transform.position = new Vector3(startpos + temp - cameraWidth / 2, transform.position.y, transform.position.z);
+        transform.position = new Vector3(startpos + offset - cameraWidth / 2, transform.position.y, transform.position.z);
     }
 }
