@@ -44,7 +44,7 @@ public class CharAnimation : MonoBehaviour {
         body.transform.localScale = theScale;
         // Facing Right system:
         if(direction.x != 0) {
-            facingRight = direction.x > 0 ? true : false;
+            facingRight = direction.x > 0;
 		}
     }
 

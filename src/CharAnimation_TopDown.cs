@@ -60,15 +60,12 @@ public class CharAnimation_TopDown : MonoBehaviour
         // Facing only updates on nonzero input, so standing still keeps the last facing.
         if(direction.SqrMagnitude() != 0)
         {
-            Vector3 newScale = body.transform.localScale;
-            body.transform.localScale = newScale;
-            
             // Diagonal input sets one horizontal and one vertical flag together.
-            facingRight = direction.x > 0 ? true : false;
-            facingLeft = direction.x < 0 ? true : false;
+            facingRight = direction.x > 0;
+            facingLeft = direction.x < 0;
             
-            facingUp = direction.y > 0 ? true : false;
-            facingDown = direction.y < 0 ? true : false;
+            facingUp = direction.y > 0;
+            facingDown = direction.y < 0;
         }
 
     }

@@ -147,7 +147,7 @@ public class FallingApple : MonoBehaviour
             }
             else if (threeTwoOneGoTimer <= 0)
                 threeTwoOneGoTimer = 0;
-            threeTwoOneGoAnim.SetBool("GoState", threeTwoOneGoTimer == 0 ? true : false);
+            threeTwoOneGoAnim.SetBool("GoState", threeTwoOneGoTimer == 0);
 
 
             if (winLoseSoundEnable)
@@ -156,8 +156,7 @@ public class FallingApple : MonoBehaviour
                 {
                     // The int overload of Random.Range excludes the upper bound, so this picks 1
                     // or 2.
-                    var random = Random.Range(1, 3);
-                    switch (random)
+                    switch (Random.Range(1, 3))
                     {
                         case 1:
                             audios2D.Play("Derrota-1");
@@ -170,8 +169,7 @@ public class FallingApple : MonoBehaviour
 
                 if (gameOn.hasWonGame)
                 {
-                    var random = Random.Range(1, 2);
-                    switch (random)
+                    switch (Random.Range(1, 2))
                     {
                         case 1:
                             audios2D.Play("Victoria-1");
@@ -210,7 +208,7 @@ public class FallingApple : MonoBehaviour
         // The display rounds up: with 37.4 s left the ones index is 8 and the tens index 3,
         // showing 38. The start value of 60.1 shows 61. Numbers_Big needs ten sprites.
         onesDigit = (imageDigit <= 0) ? 0 : Mathf.RoundToInt((int)imageDigit + 0.9f) % 10;
-        tensDigit = (Mathf.RoundToInt((float)(((int)(currentTime.remainingTime * 10 + 9.9f) / 10) / 10)));
+        tensDigit = Mathf.RoundToInt((int)(currentTime.remainingTime * 10 + 9.9f) / 10 / 10);
         // The first image shows tens and the second shows ones.
         timerFirstDigitImage.sprite = sceneNumbers.Numbers_Big[tensDigit];
         timerSecondDigitImage.sprite = sceneNumbers.Numbers_Big[onesDigit];
