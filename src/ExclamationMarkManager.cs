@@ -15,7 +15,7 @@ public class ExclamationMarkManager : MonoBehaviour
 
     public SpriteRenderer SpriteRend_Exclamation;
 
-    private float XexclamationTol;
+    private float xExclamationOffset;
 
     private int scaleFactor;
     private float ExclamationXPos;
@@ -44,7 +44,7 @@ public class ExclamationMarkManager : MonoBehaviour
 
         // Example: camera width 10 and sprite width 1 give 5 - 0.5 = 4.5, so the sprite's outer
         // edge meets the screen edge. Both widths are measured only once, here.
-        XexclamationTol = xCameraHalfWidthSize - xExclamationSpriteSpace;
+        xExclamationOffset = xCameraHalfWidthSize - xExclamationSpriteSpace;
 
     }
 
@@ -68,7 +68,7 @@ public class ExclamationMarkManager : MonoBehaviour
 
             // The side is chosen from the target's x relative to the camera, not this object's,
             // which sits at the edge. An equal x counts as left.
-            ExclamationXPos = Camera.main.transform.position.x + (Camera.main.transform.position.x < isTargetVisible.transform.position.x ? XexclamationTol: -XexclamationTol);
+            ExclamationXPos = Camera.main.transform.position.x + (Camera.main.transform.position.x < isTargetVisible.transform.position.x ? xExclamationOffset: -xExclamationOffset);
 
             // Y is an absolute world height, not relative to the camera.
             ExclamationObject.transform.position = new Vector3(ExclamationXPos,

@@ -201,7 +201,7 @@ public class FallingApple : MonoBehaviour
             currentTime.remainingTime = 0;
             // StartCoroutine runs up to the first yield at once, so slowMotionAvailable is already
             // false on the next frame and this branch fires only once.
-            StartCoroutine(DelayedActivity());
+            StartCoroutine(DelayedRoundEnd());
         }
 
         var imageDigit = currentTime.remainingTime % 10;
@@ -259,7 +259,7 @@ public class FallingApple : MonoBehaviour
     /// The round keeps running for one more second after the time runs out. WaitForSeconds counts
     /// scaled time, so a slower time scale stretches this wait.
     /// </summary>
-    IEnumerator DelayedActivity()
+    IEnumerator DelayedRoundEnd()
     {
         slowMotionAvailable = false;
         timeManager.DoSlowMotion();
